@@ -1,0 +1,37 @@
+namespace Com.Google.Android.Gms.Common.Api {
+
+public interface Result {
+
+    Status getStatus();
+}
+
+public interface ResultCallback<R> where R : Result{
+
+    void onResult(R arg_Result_1);
+}
+}
+namespace Com.Google.Android.Gms.Games.Stats {
+
+public interface Stats {
+
+    Com.Google.Android.Gms.Common.Api.PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(Com.Google.Android.Gms.Common.Api.GoogleApiClient arg_GoogleApiClient_1, bool arg_bool_2);
+}
+
+public interface Stats_LoadPlayerStatsResult : Com.Google.Android.Gms.Common.Api.Result {
+
+    PlayerStats getPlayerStats();
+}
+}
+namespace GooglePlayGames {
+
+internal delegate void ReportProgress(string id, double progress, System.Action<bool> callback);
+
+internal interface TokenClient {
+
+    string GetEmail();
+    void GetEmail(System.Action<GooglePlayGames.BasicApi.CommonStatusCodes, string> callback);
+    string GetAccessToken();
+    void GetIdToken(string serverClientId, System.Action<string> idTokenCallback);
+    void SetRationale(string rationale);
+}
+}

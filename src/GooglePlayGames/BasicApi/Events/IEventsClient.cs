@@ -1,0 +1,9 @@
+namespace GooglePlayGames.BasicApi.Events {
+
+public interface IEventsClient {
+
+    void FetchAllEvents(DataSource source, System.Action<ResponseStatus, System.Collections.Generic.List<IEvent>> callback);
+    void FetchEvent(DataSource source, string eventId, System.Action<ResponseStatus, IEvent> callback);
+    void IncrementEvent(string eventId, uint stepsToIncrement);
+}
+}

@@ -1,0 +1,7 @@
+namespace GooglePlayGames.BasicApi {
+
+public enum LeaderboardCollection {
+    Public = 1,
+    Social = 2,
+}
+}
