@@ -15,27 +15,27 @@ public class GhostMove : MonoBehaviour
         if (GameManager.instance.totalGhostClick >= GameManager.instance.ghostClick[1] && GameManager.instance.AchievementsUnlock[86] == false)
         {
             GameManager.instance.AchievementsUnlock[86] = true;
-            StartCoroutine(GameManager.instance.UnlockAchFunc(86, 0));
+            GameManager.instance.StartCoroutine(GameManager.instance.UnlockAchFunc(86, 0));
         }
         else if(GameManager.instance.totalGhostClick >= GameManager.instance.ghostClick[2] && GameManager.instance.AchievementsUnlock[87] == false)
         {
             GameManager.instance.AchievementsUnlock[87] = true;
-            StartCoroutine(GameManager.instance.UnlockAchFunc(87, 0));
+            GameManager.instance.StartCoroutine(GameManager.instance.UnlockAchFunc(87, 0));
         }
         else if (GameManager.instance.totalGhostClick >= GameManager.instance.ghostClick[3] && GameManager.instance.AchievementsUnlock[88] == false)
         {
             GameManager.instance.AchievementsUnlock[88] = true;
-            StartCoroutine(GameManager.instance.UnlockAchFunc(88, 0));
+            GameManager.instance.StartCoroutine(GameManager.instance.UnlockAchFunc(88, 0));
         }
         else if (GameManager.instance.totalGhostClick >= GameManager.instance.ghostClick[4] && GameManager.instance.AchievementsUnlock[89] == false)
         {
             GameManager.instance.AchievementsUnlock[89] = true;
-            StartCoroutine(GameManager.instance.UnlockAchFunc(89, 0));
+            GameManager.instance.StartCoroutine(GameManager.instance.UnlockAchFunc(89, 0));
         }
         else if (GameManager.instance.totalGhostClick >= GameManager.instance.ghostClick[5] && GameManager.instance.AchievementsUnlock[90] == false)
         {
             GameManager.instance.AchievementsUnlock[90] = true;
-            StartCoroutine(GameManager.instance.UnlockAchFunc(90, 0));
+            GameManager.instance.StartCoroutine(GameManager.instance.UnlockAchFunc(90, 0));
         }
 
         float randLegend = Random.value;
@@ -43,7 +43,7 @@ public class GhostMove : MonoBehaviour
         {
             print(randLegend);
             GameManager.instance.legendaryUnlock[5] = true;
-            StartCoroutine(GameManager.instance.UnlockAchFunc(1, 1));
+            GameManager.instance.StartCoroutine(GameManager.instance.UnlockAchFunc(1, 1));
             GameManager.instance.SlimeShowFunc();
         }
         GameManager.instance.UnlockedLegendary();
