@@ -181,12 +181,12 @@ public class GUI : MonoBehaviour {
             GameManager.instance.currentEXP = 0; //เมื่อ Level up ให้ Reset ค่าของ currentEXP เป็น 0
             GameManager.instance.nextEXP = GameManager.instance.nextEXP + 50000; // เมื่อ Level up ให้บวก 50000 ตัวแปร nextEXP
             // The result callback is empty, so a failed report is ignored.
-            Social.ReportScore(GameManager.instance.currentfarmLevel, "YOUR_LEADERBOARD_ID", (bool success) => {
+            Social.ReportScore(GameManager.instance.currentfarmLevel, GPGSIds.leaderboard_farm_level, (bool success) => {
             });
             if (GameManager.instance.currentfarmLevel >= 100)
             {
                 // Once the level is 100 or more, this is reported again on every level-up.
-                Social.ReportProgress("YOUR_ACHIEVEMENT_ID", 100, (bool success) => {
+                Social.ReportProgress(GPGSIds.achievement_super_slime, 100, (bool success) => {
                 });
             } 
 
@@ -437,6 +437,7 @@ public class GUI : MonoBehaviour {
         // If no ad is ready, nothing is shown and no callback fires, but the box is still closed.
         if (Advertisement.IsReady(zone))
         {
+            StartCoroutine(WaitForAd());
             Advertisement.Show(zone, options);
         }
 

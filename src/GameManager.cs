@@ -304,7 +304,7 @@ public class GameManager : MonoBehaviour
         if (instance.currentGold >= 100000000)
         {
 
-            Social.ReportProgress("YOUR_ACHIEVEMENT_ID_GOLD", 100.0, (bool success) =>
+            Social.ReportProgress(GPGSIds.achievement_greedy, 100.0, (bool success) =>
                                                                 {
                                                                 });
         }
@@ -433,7 +433,7 @@ public class GameManager : MonoBehaviour
         if (instance.totalTap >= 250000)
         {
 
-            Social.ReportProgress("YOUR_ACHIEVEMENT_ID_TAP", 100.0, (bool success) =>
+            Social.ReportProgress(GPGSIds.achievement_hyper_tap, 100.0, (bool success) =>
                                                                 {
                                                                 });
         }
@@ -1224,7 +1224,7 @@ public class GameManager : MonoBehaviour
         if (UnlockedLegend >= 1)
         {
 
-            Social.ReportProgress("YOUR_ACHIEVEMENT_ID_LEGENDARY", 100.0, (bool success) =>
+            Social.ReportProgress(GPGSIds.achievement_legendary_finder, 100.0, (bool success) =>
                                                                 {
                                                                 });
         }
@@ -1301,7 +1301,7 @@ public class GameManager : MonoBehaviour
         // Reports the hire-all achievement once 12 entries have a nonzero count.
         if (SlimeHired == 12)
         {
-            Social.ReportProgress("YOUR_ACHIEVEMENT_ID_HIRE_ALL", 100.0, (bool success) =>
+            Social.ReportProgress(GPGSIds.achievement_full_house, 100.0, (bool success) =>
                                                                 {
                                                                 });
         }
