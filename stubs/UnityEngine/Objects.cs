@@ -229,7 +229,7 @@ namespace UnityEngine
         public static void Frame()
         {
             frameCount++;
-            time += Time.deltaTime;
+            time += 0.02 * Time.timeScale;
             var starting = behaviours.Where(b => !b.started && b.gameObject.activeInHierarchy).ToList();
             starting.ForEach(b => b.started = true);
             starting.ForEach(b => Call(b, "Awake"));
