@@ -54,18 +54,17 @@ public static class Host
     {
         var target = PlayerLoop.Objects.FirstOrDefault(o => o.name == objectName);
         object[] args = arg == null ? new object[0] : new object[] { int.TryParse(arg, out int number) ? number : arg };
-        var calls = from script in target?.GetComponents<MonoBehaviour>() ?? new MonoBehaviour[0]
+        var (behaviour, call) = (from script in target?.GetComponents<MonoBehaviour>() ?? new MonoBehaviour[0]
                     from method in script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                     where method.Name == methodName && method.GetParameters().Length >= args.Length
                         && method.GetParameters().Skip(args.Length).All(p => p.HasDefaultValue)
                     orderby method.GetParameters().Length
-                    select (script, method);
-        if (!calls.Any())
+                    select (script, method)).FirstOrDefault();
+        if (call == null)
         {
             output.WriteLine("? no " + methodName + " on " + objectName);
             return;
         }
-        var (behaviour, call) = calls.First();
         try
         {
             call.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, args.Concat(call.GetParameters().Skip(args.Length).Select(p => p.DefaultValue)).ToArray(), null);
