@@ -182,7 +182,7 @@ public class GameManager : MonoBehaviour
         InvokeRepeating("getGoldEverySec", 1, 1);
         InvokeRepeating("AllAchi",1,1);
         float newGoldToPrice = 0;
-        int goldTextInt = 0;
+        long goldTextInt = 0;
 
         //check n hien thi gia slime hien tai
         for (int i = 1; i <= 12; i++)
@@ -190,7 +190,7 @@ public class GameManager : MonoBehaviour
             // Price grows by 15% for each one already owned. For example, a base price of 100 with
             // 2 owned gives 100 * 1.15^2 = 132.25, which floors to 132.
             newGoldToPrice = slimePrice[i] * Mathf.Pow(1.15f, totalSlime[i]);
-            goldTextInt = Mathf.FloorToInt(newGoldToPrice);
+            goldTextInt = (long)Mathf.Floor(newGoldToPrice);
             slimePriceText[i].text = GoldMod(goldTextInt);
         }
 
@@ -605,7 +605,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime01()
     {
-        if (slimePrice[1] <= currentGold)
+        if ((long)Mathf.Floor(slimePrice[1] * Mathf.Pow(1.15f, totalSlime[1])) <= currentGold)
         {
             TaxCal(1);
             // A creature is only placed on the field when the owned count reaches the next display
@@ -818,8 +818,8 @@ public class GameManager : MonoBehaviour
         UnlockedLegendary();
 
         //Bat dau tinh toan gia goc
-        long oldSlimePrice = Mathf.FloorToInt(slimePrice[slimeIdRev] * Mathf.Pow(1.15f, totalSlime[slimeIdRev]));
-        long newSlimePrice = Mathf.FloorToInt(slimePrice[slimeIdRev] * Mathf.Pow(1.15f, totalSlime[slimeIdRev] + 1));
+        long oldSlimePrice = (long)Mathf.Floor(slimePrice[slimeIdRev] * Mathf.Pow(1.15f, totalSlime[slimeIdRev]));
+        long newSlimePrice = (long)Mathf.Floor(slimePrice[slimeIdRev] * Mathf.Pow(1.15f, totalSlime[slimeIdRev] + 1));
 
         currentGold -= oldSlimePrice;
         totalSlime[slimeIdRev]++;
@@ -1062,7 +1062,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime02()
     {
-        if (slimePrice[2] <= currentGold)
+        if ((long)Mathf.Floor(slimePrice[2] * Mathf.Pow(1.15f, totalSlime[2])) <= currentGold)
         {
             TaxCal(2);
             if (totalSlime[2] >= totalSlimeShow[2] && totalSlimeShow[2] < 11 && totalSlime[2] >= nextSlimeShow[2])
@@ -1074,7 +1074,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime03()
     {
-        if (slimePrice[3] <= currentGold)
+        if ((long)Mathf.Floor(slimePrice[3] * Mathf.Pow(1.15f, totalSlime[3])) <= currentGold)
         {
             TaxCal(3);
             if (totalSlime[3] >= totalSlimeShow[3] && totalSlimeShow[3] < 11 && totalSlime[3] >= nextSlimeShow[3])
@@ -1086,7 +1086,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime04()
     {
-        if (slimePrice[4] <= currentGold)
+        if ((long)Mathf.Floor(slimePrice[4] * Mathf.Pow(1.15f, totalSlime[4])) <= currentGold)
         {
             TaxCal(4);
             if (totalSlime[4] >= totalSlimeShow[4] && totalSlimeShow[4] < 11 && totalSlime[4] >= nextSlimeShow[4])
@@ -1099,7 +1099,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime05()
     {
-        if (slimePrice[5] <= currentGold)
+        if ((long)Mathf.Floor(slimePrice[5] * Mathf.Pow(1.15f, totalSlime[5])) <= currentGold)
         {
             TaxCal(5);
             if (totalSlime[5] >= totalSlimeShow[5] && totalSlimeShow[5] < 11 && totalSlime[5] >= nextSlimeShow[5])
@@ -1113,7 +1113,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime06()
     {
-        if (slimePrice[6] <= currentGold)
+        if ((long)Mathf.Floor(slimePrice[6] * Mathf.Pow(1.15f, totalSlime[6])) <= currentGold)
         {
             TaxCal(6);
             if (totalSlime[6] >= totalSlimeShow[6] && totalSlimeShow[6] < 11 && totalSlime[6] >= nextSlimeShow[6])
@@ -1127,7 +1127,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime07()
     {
-        if (slimePrice[7] <= currentGold)
+        if ((long)Mathf.Floor(slimePrice[7] * Mathf.Pow(1.15f, totalSlime[7])) <= currentGold)
         {
             TaxCal(7);
             if (totalSlime[7] >= totalSlimeShow[7] && totalSlimeShow[7] < 11 && totalSlime[7] >= nextSlimeShow[7])
@@ -1141,7 +1141,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime08()
     {
-        if (slimePrice[8] <= currentGold)
+        if ((long)Mathf.Floor(slimePrice[8] * Mathf.Pow(1.15f, totalSlime[8])) <= currentGold)
         {
             TaxCal(8);
             if (totalSlime[8] >= totalSlimeShow[8] && totalSlimeShow[8] < 11 && totalSlime[8] >= nextSlimeShow[8])
@@ -1155,7 +1155,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime09()
     {
-        if (slimePrice[9] <= currentGold)
+        if ((long)Mathf.Floor(slimePrice[9] * Mathf.Pow(1.15f, totalSlime[9])) <= currentGold)
         {
             TaxCal(9);
             if (totalSlime[9] >= totalSlimeShow[9] && totalSlimeShow[9] < 11 && totalSlime[9] >= nextSlimeShow[9])
@@ -1167,7 +1167,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime10()
     {
-        if (slimePrice[10] <= currentGold)
+        if ((long)Mathf.Floor(slimePrice[10] * Mathf.Pow(1.15f, totalSlime[10])) <= currentGold)
         {
             TaxCal(10);
             if (totalSlime[10] >= totalSlimeShow[10] && totalSlimeShow[10] < 11 && totalSlime[10] >= nextSlimeShow[10])
@@ -1181,7 +1181,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime11()
     {
-        if (slimePrice[11] <= currentGold)
+        if ((long)Mathf.Floor(slimePrice[11] * Mathf.Pow(1.15f, totalSlime[11])) <= currentGold)
         {
             TaxCal(11);
             if (totalSlime[11] >= totalSlimeShow[11] && totalSlimeShow[11] < 11 && totalSlime[11] >= nextSlimeShow[11])
@@ -1195,7 +1195,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime12()
     {
-        if (slimePrice[12] <= currentGold)
+        if ((long)Mathf.Floor(slimePrice[12] * Mathf.Pow(1.15f, totalSlime[12])) <= currentGold)
         {
             TaxCal(12);
             if (totalSlime[12] >= totalSlimeShow[12] && totalSlimeShow[12] < 10 && totalSlime[12] >= nextSlimeShow[12])

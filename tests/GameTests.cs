@@ -107,6 +107,15 @@ public class GameTests : SceneTest
         Assert.Single(Game.slotSlime, k => k == 1);
         PlayerLoop.Frame();
         Assert.True(Find("" + slot).GetComponent<SlotSlime>().slimeType[1].activeSelf);
+        Game.totalSlime[1] = 5;
+        Game.currentGold = 15;
+        Game.UpgradeSlime01();
+        Assert.Equal(15, Game.currentGold);
+        Game.totalSlime[1] = 150;
+        Game.currentGold = 20000000000;
+        Game.UpgradeSlime01();
+        Assert.InRange(Game.currentGold, 7000000000, 8000000000);
+        Assert.EndsWith("B", Game.slimePriceText[1].text);
     }
 
     [Fact]
@@ -123,6 +132,10 @@ public class GameTests : SceneTest
         Assert.False(Gui.upgradeButton[1].interactable);
         Assert.True(Gui.slimePanelHide[3].activeSelf);
         Assert.False(Gui.slimePanelHide[4].activeSelf);
+        Game.totalSlime[1] = 150;
+        Game.currentGold = 10000000000;
+        PlayerLoop.Frame();
+        Assert.False(Gui.upgradeButton[1].interactable);
     }
 
     [Fact]
