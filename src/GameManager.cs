@@ -1325,7 +1325,8 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Loads the JSON from PlayerPrefs and replaces the live arrays with the loaded ones. Arrays
-    /// are replaced wholesale, so their lengths are whatever was saved.
+    /// are replaced wholesale, so their lengths are whatever was saved. With no save yet, the
+    /// DataSave built from the live values is kept.
     /// </summary>
     public void LoadGame()
     {
@@ -1334,7 +1335,7 @@ public class GameManager : MonoBehaviour
         DataSave save = new DataSave();
 
         //chuyen tu Json ve
-        save = JsonUtility.FromJson<DataSave>(jsonSave);
+        save = JsonUtility.FromJson<DataSave>(jsonSave) ?? save;
         
         print(jsonSave);
 

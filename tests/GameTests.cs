@@ -315,6 +315,7 @@ public class GameTests : SceneTest
     [Fact]
     public void TheGameIsSavedEveryFiveSecondsAndLoadedOnResumeAndAtStart()
     {
+        Assert.DoesNotContain("Exception", log.ToString());
         Game.currentGold = 1234;
         Game.totalSlime[1] = 1;
         Wait(4.9);

@@ -138,8 +138,9 @@ namespace UnityEngine
 
         public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), options);
 
+        /// <summary>Null or empty text gives null, as the engine does.</summary>
         public static T FromJson<T>(string json) =>
-            json == "" ? throw new ArgumentException("JSON parse error: The document is empty.") : JsonSerializer.Deserialize<T>(json, options);
+            string.IsNullOrEmpty(json) ? default : JsonSerializer.Deserialize<T>(json, options);
     }
 
     public class CanvasGroup : Component
