@@ -1365,7 +1365,8 @@ public class GameManager : MonoBehaviour
 
         sound = save.sound;
 
-        goldMultiply = save.goldMultiply;
+        // The x2 boost lasts only while its coroutine runs, which shows skillIcon1.
+        goldMultiply = skillIcon1.activeSelf ? save.goldMultiply : 1;
        
   
 

@@ -325,9 +325,14 @@ public class GameTests : SceneTest
         Game.currentGold = 0;
         PlayerLoop.SendPause(false);
         Assert.Equal(1239, Game.currentGold);
+        Game.StartGoldMultiply();
+        PlayerLoop.SendPause(true);
+        PlayerLoop.SendPause(false);
+        Assert.Equal(2, Game.goldMultiply);
         PlayerLoop.SendPause(true);
         Start();
         Assert.Equal(1239, Game.currentGold);
+        Assert.Equal(1, Game.goldMultiply);
         Assert.Equal("Nomi x 1", GUI.instance.slimeNameDisplay[1].text);
     }
 
