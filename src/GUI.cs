@@ -491,13 +491,13 @@ public class GUI : MonoBehaviour {
     {
         switch (result)
         {
-            // Finished opens the panel as type 1, Skipped as type 2, and Failed as type 3, which
-            // closes it.
+            // Finished opens the panel as type 1. A skipped ad earns nothing, so Skipped, like
+            // Failed, is type 3, which closes it.
             case ShowResult.Finished:
                 CollectRewards(1);
                 break;
             case ShowResult.Skipped:
-                CollectRewards(2);
+                CollectRewards(3);
                 break;
             case ShowResult.Failed:
                 CollectRewards(3);

@@ -34,10 +34,12 @@ public class AdTests : SceneTest
         }
     }
 
-    [Fact]
-    public void AFailedAdLeavesTheCollectPanelClosed()
+    [Theory]
+    [InlineData(ShowResult.Failed)]
+    [InlineData(ShowResult.Skipped)]
+    public void AFailedOrSkippedAdLeavesTheCollectPanelClosed(ShowResult result)
     {
-        Advertisement.testResult = ShowResult.Failed;
+        Advertisement.testResult = result;
         try
         {
             Gui.ShowAd();
