@@ -21,13 +21,13 @@ public class GhostSpawn : MonoBehaviour
         {
             SpawnRate = 180;
         }
-        if (CurTime.ToString("hh") == "07" || CurTime.ToString("hh") == "08" || CurTime.ToString("hh") == "09" || CurTime.ToString("hh") == "10" ||
-            (CurTime.ToString("hh") == "11" && CurTime.ToString("tt") == "PM"))
+        if ((CurTime.ToString("hh") == "07" || CurTime.ToString("hh") == "08" || CurTime.ToString("hh") == "09" || CurTime.ToString("hh") == "10" ||
+            CurTime.ToString("hh") == "11") && CurTime.ToString("tt") == "PM")
         {
             SpawnRate = 90;
         }
-        if (CurTime.ToString("hh") == "12" || CurTime.ToString("hh") == "01" || CurTime.ToString("hh") == "02" || CurTime.ToString("hh") == "03" ||
-            CurTime.ToString("hh") == "04" || (CurTime.ToString("hh") == "05" && CurTime.ToString("tt") == "AM"))
+        if ((CurTime.ToString("hh") == "12" || CurTime.ToString("hh") == "01" || CurTime.ToString("hh") == "02" || CurTime.ToString("hh") == "03" ||
+            CurTime.ToString("hh") == "04" || CurTime.ToString("hh") == "05") && CurTime.ToString("tt") == "AM")
         {
             SpawnRate = 90;
         }

@@ -337,7 +337,7 @@ public class GameTests : SceneTest
     }
 
     [Fact]
-    public void ColoursAndSunFollowTheHour()
+    public void ColoursSunAndGhostRateFollowTheHour()
     {
         var camera = Find("MainCamera").GetComponent<Camera>();
         var colors = Find("Sky").GetComponent<ColorSwitch>();
@@ -348,6 +348,7 @@ public class GameTests : SceneTest
         Assert.Equal(expected, colors.GetComponent<Image>().color);
         float z = hour >= 8 && hour < 17 ? 0 : hour >= 17 && hour < 20 ? -15 : hour >= 20 ? 185 : hour < 6 ? 175 : 15;
         Assert.Equal(z, Find("SunMoon").transform.eulerAngles.z);
+        Assert.Equal(hour >= 6 && hour < 19 ? 180 : 90, Find("GhostSpawnLeft").GetComponent<GhostSpawn>().SpawnRate);
     }
 
     [Fact]
