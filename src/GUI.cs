@@ -119,7 +119,7 @@ public class GUI : MonoBehaviour {
         {
             // Cost is floor(base × 1.15^owned). With base 100 and 10 owned, that is 100 × 4.0456 =
             // 404.56, which gives 404.
-            long buyCost = (long)Mathf.Floor(GameManager.instance.slimePrice[i] * Mathf.Pow(1.15f, GameManager.instance.totalSlime[i]));
+            long buyCost = GameManager.instance.SlimeBuyCost(i);
             if ((GameManager.instance.currentGold >= buyCost) && buyCost > 0) //เช็คว่าทองที่มีมากกว่าหรือเท่ากับ ทองที่ใช้ซื้อและมากกว่า 0 รึป่าว
             {
                 //ถ้าใช่

@@ -605,7 +605,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime01()
     {
-        if ((long)Mathf.Floor(slimePrice[1] * Mathf.Pow(1.15f, totalSlime[1])) <= currentGold)
+        if (SlimeBuyCost(1) <= currentGold)
         {
             TaxCal(1);
             // A creature is only placed on the field when the owned count reaches the next display
@@ -799,6 +799,12 @@ public class GameManager : MonoBehaviour
         
     }
     
+    /// <summary>What the next creature of this kind costs: floor(base price × 1.15^owned).</summary>
+    public long SlimeBuyCost(int slimeId)
+    {
+        return (long)Mathf.Floor(slimePrice[slimeId] * Mathf.Pow(1.15f, totalSlime[slimeId]));
+    }
+
     //bat dau tinh toan tax
     public void TaxCal(int slimeIdRev)
     {
@@ -818,7 +824,7 @@ public class GameManager : MonoBehaviour
         UnlockedLegendary();
 
         //Bat dau tinh toan gia goc
-        long oldSlimePrice = (long)Mathf.Floor(slimePrice[slimeIdRev] * Mathf.Pow(1.15f, totalSlime[slimeIdRev]));
+        long oldSlimePrice = SlimeBuyCost(slimeIdRev);
         long newSlimePrice = (long)Mathf.Floor(slimePrice[slimeIdRev] * Mathf.Pow(1.15f, totalSlime[slimeIdRev] + 1));
 
         currentGold -= oldSlimePrice;
@@ -1062,7 +1068,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime02()
     {
-        if ((long)Mathf.Floor(slimePrice[2] * Mathf.Pow(1.15f, totalSlime[2])) <= currentGold)
+        if (SlimeBuyCost(2) <= currentGold)
         {
             TaxCal(2);
             if (totalSlime[2] >= totalSlimeShow[2] && totalSlimeShow[2] < 11 && totalSlime[2] >= nextSlimeShow[2])
@@ -1074,7 +1080,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime03()
     {
-        if ((long)Mathf.Floor(slimePrice[3] * Mathf.Pow(1.15f, totalSlime[3])) <= currentGold)
+        if (SlimeBuyCost(3) <= currentGold)
         {
             TaxCal(3);
             if (totalSlime[3] >= totalSlimeShow[3] && totalSlimeShow[3] < 11 && totalSlime[3] >= nextSlimeShow[3])
@@ -1086,7 +1092,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime04()
     {
-        if ((long)Mathf.Floor(slimePrice[4] * Mathf.Pow(1.15f, totalSlime[4])) <= currentGold)
+        if (SlimeBuyCost(4) <= currentGold)
         {
             TaxCal(4);
             if (totalSlime[4] >= totalSlimeShow[4] && totalSlimeShow[4] < 11 && totalSlime[4] >= nextSlimeShow[4])
@@ -1099,7 +1105,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime05()
     {
-        if ((long)Mathf.Floor(slimePrice[5] * Mathf.Pow(1.15f, totalSlime[5])) <= currentGold)
+        if (SlimeBuyCost(5) <= currentGold)
         {
             TaxCal(5);
             if (totalSlime[5] >= totalSlimeShow[5] && totalSlimeShow[5] < 11 && totalSlime[5] >= nextSlimeShow[5])
@@ -1113,7 +1119,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime06()
     {
-        if ((long)Mathf.Floor(slimePrice[6] * Mathf.Pow(1.15f, totalSlime[6])) <= currentGold)
+        if (SlimeBuyCost(6) <= currentGold)
         {
             TaxCal(6);
             if (totalSlime[6] >= totalSlimeShow[6] && totalSlimeShow[6] < 11 && totalSlime[6] >= nextSlimeShow[6])
@@ -1127,7 +1133,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime07()
     {
-        if ((long)Mathf.Floor(slimePrice[7] * Mathf.Pow(1.15f, totalSlime[7])) <= currentGold)
+        if (SlimeBuyCost(7) <= currentGold)
         {
             TaxCal(7);
             if (totalSlime[7] >= totalSlimeShow[7] && totalSlimeShow[7] < 11 && totalSlime[7] >= nextSlimeShow[7])
@@ -1141,7 +1147,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime08()
     {
-        if ((long)Mathf.Floor(slimePrice[8] * Mathf.Pow(1.15f, totalSlime[8])) <= currentGold)
+        if (SlimeBuyCost(8) <= currentGold)
         {
             TaxCal(8);
             if (totalSlime[8] >= totalSlimeShow[8] && totalSlimeShow[8] < 11 && totalSlime[8] >= nextSlimeShow[8])
@@ -1155,7 +1161,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime09()
     {
-        if ((long)Mathf.Floor(slimePrice[9] * Mathf.Pow(1.15f, totalSlime[9])) <= currentGold)
+        if (SlimeBuyCost(9) <= currentGold)
         {
             TaxCal(9);
             if (totalSlime[9] >= totalSlimeShow[9] && totalSlimeShow[9] < 11 && totalSlime[9] >= nextSlimeShow[9])
@@ -1167,7 +1173,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime10()
     {
-        if ((long)Mathf.Floor(slimePrice[10] * Mathf.Pow(1.15f, totalSlime[10])) <= currentGold)
+        if (SlimeBuyCost(10) <= currentGold)
         {
             TaxCal(10);
             if (totalSlime[10] >= totalSlimeShow[10] && totalSlimeShow[10] < 11 && totalSlime[10] >= nextSlimeShow[10])
@@ -1181,7 +1187,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime11()
     {
-        if ((long)Mathf.Floor(slimePrice[11] * Mathf.Pow(1.15f, totalSlime[11])) <= currentGold)
+        if (SlimeBuyCost(11) <= currentGold)
         {
             TaxCal(11);
             if (totalSlime[11] >= totalSlimeShow[11] && totalSlimeShow[11] < 11 && totalSlime[11] >= nextSlimeShow[11])
@@ -1195,7 +1201,7 @@ public class GameManager : MonoBehaviour
 
     public void UpgradeSlime12()
     {
-        if ((long)Mathf.Floor(slimePrice[12] * Mathf.Pow(1.15f, totalSlime[12])) <= currentGold)
+        if (SlimeBuyCost(12) <= currentGold)
         {
             TaxCal(12);
             if (totalSlime[12] >= totalSlimeShow[12] && totalSlimeShow[12] < 10 && totalSlime[12] >= nextSlimeShow[12])
