@@ -181,17 +181,13 @@ public class GameManager : MonoBehaviour
         // frame.
         InvokeRepeating("getGoldEverySec", 1, 1);
         InvokeRepeating("AllAchi",1,1);
-        float newGoldToPrice = 0;
-        long goldTextInt = 0;
 
         //check n hien thi gia slime hien tai
         for (int i = 1; i <= 12; i++)
         {
             // Price grows by 15% for each one already owned. For example, a base price of 100 with
             // 2 owned gives 100 * 1.15^2 = 132.25, which floors to 132.
-            newGoldToPrice = slimePrice[i] * Mathf.Pow(1.15f, totalSlime[i]);
-            goldTextInt = (long)Mathf.Floor(newGoldToPrice);
-            slimePriceText[i].text = GoldMod(goldTextInt);
+            slimePriceText[i].text = GoldMod(SlimeBuyCost(i));
         }
 
         SlimeShowFunc();
@@ -446,8 +442,8 @@ public class GameManager : MonoBehaviour
             // totalSlime[i] / 5 is integer division and happens before the multiply. For example,
             // 7 creatures at 3 gold each give 1 * 3 = 3, and fewer than 5 creatures of a kind add
             // nothing.
-            float wave = (totalSlime[i] / 5) * goldperSlime[i];
-            goldToAdd += Mathf.RoundToInt(wave);
+            float kindTapGold = (totalSlime[i] / 5) * goldperSlime[i];
+            goldToAdd += Mathf.RoundToInt(kindTapGold);
         }
         // The multiplier is added here rather than multiplied. A tap with no creatures gives
         // goldMultiply gold, which is 1 normally and 2 while the boost runs.
@@ -621,12 +617,11 @@ public class GameManager : MonoBehaviour
     /// Places one creature of the given kind on a random empty field slot and raises the count
     /// needed before the next one appears.
     /// </summary>
-    public void PushToSlot(int PSlimeID)
+    public void PushToSlot(int slimeId)
     {
         int RandSlot;
-        bool DoPushtoslot = false;
 
-        switch (PSlimeID)
+        switch (slimeId)
         {
             case 1:
                 // Cheaper kinds need more purchases between appearances. The step is 13 minus the
@@ -668,7 +663,7 @@ public class GameManager : MonoBehaviour
                 break;
         }
 
-        while (!DoPushtoslot)
+        while (true)
         {
             // Random.Range with integer bounds excludes the upper bound, so this picks slots 1 to
             // 130. The loop keeps retrying until it finds a slot holding 0, so it only ends when
@@ -677,8 +672,8 @@ public class GameManager : MonoBehaviour
             if (slotSlime[RandSlot] == 0)
             {
 
-                slotSlime[RandSlot] = PSlimeID;
-                totalSlimeShow[PSlimeID] += 1;
+                slotSlime[RandSlot] = slimeId;
+                totalSlimeShow[slimeId] += 1;
                 break;
             }
         }
@@ -786,8 +781,8 @@ public class GameManager : MonoBehaviour
         int goldToAdd = 0;
         for (int i = 1; i <= 12; i++)
         {
-            float wave = (totalSlime[i] / 5) * goldperSlime[i];
-            goldToAdd += Mathf.RoundToInt(wave);
+            float kindTapGold = (totalSlime[i] / 5) * goldperSlime[i];
+            goldToAdd += Mathf.RoundToInt(kindTapGold);
         }
         currentGold += goldToAdd + goldMultiply;
         totalGoldTap += goldToAdd + goldMultiply;
@@ -806,7 +801,7 @@ public class GameManager : MonoBehaviour
     }
 
     //bat dau tinh toan tax
-    public void TaxCal(int slimeIdRev)
+    public void TaxCal(int slimeId)
     {
         SoundControl.instance.UpgradeSound();
         //Legend slime
@@ -824,24 +819,24 @@ public class GameManager : MonoBehaviour
         UnlockedLegendary();
 
         //Bat dau tinh toan gia goc
-        long oldSlimePrice = SlimeBuyCost(slimeIdRev);
-        long newSlimePrice = (long)Mathf.Floor(slimePrice[slimeIdRev] * Mathf.Pow(1.15f, totalSlime[slimeIdRev] + 1));
+        long oldSlimePrice = SlimeBuyCost(slimeId);
+        long newSlimePrice = (long)Mathf.Floor(slimePrice[slimeId] * Mathf.Pow(1.15f, totalSlime[slimeId] + 1));
 
         currentGold -= oldSlimePrice;
-        totalSlime[slimeIdRev]++;
+        totalSlime[slimeId]++;
 
         //hien thi gia moi
-        slimePriceText[slimeIdRev].text = GoldMod(newSlimePrice);
+        slimePriceText[slimeId].text = GoldMod(newSlimePrice);
         
         HireSlimeCheck();
      
-        int sumTsilme = 0;
+        int sumSlime = 0;
         for (int i = 1; i <= 12; i++)
         {
-            sumTsilme += totalSlime[i];
+            sumSlime += totalSlime[i];
         }
 
-        if (sumTsilme >= tSlime[1] && AchievementsUnlock[81] == false)
+        if (sumSlime >= tSlime[1] && AchievementsUnlock[81] == false)
         {
            
                 AchievementsUnlock[81] = true;
@@ -850,7 +845,7 @@ public class GameManager : MonoBehaviour
 
             
         }
-        else if (sumTsilme >= tSlime[2] && AchievementsUnlock[82] == false)
+        else if (sumSlime >= tSlime[2] && AchievementsUnlock[82] == false)
         {
            
                 AchievementsUnlock[82] = true;
@@ -859,7 +854,7 @@ public class GameManager : MonoBehaviour
 
             
         }
-        else if (sumTsilme >= tSlime[3] && AchievementsUnlock[83] == false)
+        else if (sumSlime >= tSlime[3] && AchievementsUnlock[83] == false)
         {
 
           
@@ -869,7 +864,7 @@ public class GameManager : MonoBehaviour
            
 
         }
-        else if (sumTsilme >= tSlime[4] && AchievementsUnlock[84] == false)
+        else if (sumSlime >= tSlime[4] && AchievementsUnlock[84] == false)
         {
            
                 AchievementsUnlock[84] = true;
@@ -879,7 +874,7 @@ public class GameManager : MonoBehaviour
           
             
         }
-        else if (sumTsilme >= tSlime[5] && AchievementsUnlock[85] == false)
+        else if (sumSlime >= tSlime[5] && AchievementsUnlock[85] == false)
         {
             AchievementsUnlock[85] = true;
             StartCoroutine(UnlockAchFunc(85, 0));
@@ -889,10 +884,9 @@ public class GameManager : MonoBehaviour
         // Each kind owns five consecutive achievement ids starting at 21 + 5 * (kind - 1). For
         // example, kind 3 uses ids 31 to 35. Thresholds come from elements 1 to 5 of that kind's
         // array.
-        int id = slimeIdRev;
         int[] tSlimeUse = new int[6];
         int idForSlime = 0;
-        switch (slimeIdRev)
+        switch (slimeId)
         {
             case 1:
                 idForSlime = 21;
@@ -986,12 +980,12 @@ public class GameManager : MonoBehaviour
         int Id4 = Id3 + 1;
         int Id5 = Id4 + 1;
        
-        if (totalSlime[id] >= tSlimeUse[1] && AchievementsUnlock[Id1] == false)
+        if (totalSlime[slimeId] >= tSlimeUse[1] && AchievementsUnlock[Id1] == false)
         {
             AchievementsUnlock[Id1] = true;
             StartCoroutine(UnlockAchFunc(Id1, 0));
         }
-        else if (totalSlime[id] >= tSlimeUse[2] && AchievementsUnlock[Id2] == false)
+        else if (totalSlime[slimeId] >= tSlimeUse[2] && AchievementsUnlock[Id2] == false)
         {
            
                 AchievementsUnlock[Id2] = true;
@@ -1000,7 +994,7 @@ public class GameManager : MonoBehaviour
          
 
         }
-        else if (totalSlime[id] >= tSlimeUse[3] && AchievementsUnlock[Id3] == false)
+        else if (totalSlime[slimeId] >= tSlimeUse[3] && AchievementsUnlock[Id3] == false)
         {
            
                 AchievementsUnlock[Id3] = true;
@@ -1008,7 +1002,7 @@ public class GameManager : MonoBehaviour
             
 
         }
-        else if (totalSlime[id] >= tSlimeUse[4] && AchievementsUnlock[Id4] == false)
+        else if (totalSlime[slimeId] >= tSlimeUse[4] && AchievementsUnlock[Id4] == false)
         {
            
                 AchievementsUnlock[Id4] = true;
@@ -1017,7 +1011,7 @@ public class GameManager : MonoBehaviour
 
             
         }
-        else if (totalSlime[id] >= tSlimeUse[5] && AchievementsUnlock[Id5] == false)
+        else if (totalSlime[slimeId] >= tSlimeUse[5] && AchievementsUnlock[Id5] == false)
         {
          
                 AchievementsUnlock[Id5] = true;
@@ -1036,33 +1030,22 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public string GoldMod(double gold)
     {
-        double UINewGold = 0;
-        string TextToMod = string.Empty;
-
         if (gold < 1000)
         {
-            UINewGold = gold;
-            TextToMod = string.Empty;
-            return UINewGold.ToString() + TextToMod;
+            return gold.ToString();
         }
 
         else if (gold < 1000000)
         {
-            UINewGold = gold / 1000;
-            TextToMod = "K";
-            return UINewGold.ToString("F") + TextToMod;
+            return (gold / 1000).ToString("F") + "K";
         }
 
         else if (gold < 1000000000)
         {
-            UINewGold = gold / 1000000;
-            TextToMod = "M";
-            return UINewGold.ToString("F") + TextToMod;
+            return (gold / 1000000).ToString("F") + "M";
         }
         
-        UINewGold = gold / 1000000000;
-        TextToMod = "B";
-        return UINewGold.ToString("F") + TextToMod;
+        return (gold / 1000000000).ToString("F") + "B";
        
     }
 
