@@ -240,13 +240,13 @@ public class GUI : MonoBehaviour {
             totalSlimeCal += GameManager.instance.totalSlime[i];
         }
 
-        int allSPSCal = 0;
+        int tapGold = 0;
         for(int i = 1; i <= 12; i++)
         {
             // Integer division happens before the multiply. 4 slimes add 0, and 12 slimes at 3 GPS
             // add 12/5 = 2, times 3, which is 6.
-            float spsCal = (GameManager.instance.totalSlime[i] / System.Convert.ToInt32(5)) * GameManager.instance.goldperSlime[i];
-            allSPSCal = allSPSCal + Mathf.RoundToInt(spsCal);
+            float kindTapGold = (GameManager.instance.totalSlime[i] / 5) * GameManager.instance.goldperSlime[i];
+            tapGold = tapGold + Mathf.RoundToInt(kindTapGold);
         }
         int achievementsCount = 0;
         for(int i = 0; i < GameManager.instance.AchievementsUnlock.Length; i++)
@@ -272,7 +272,7 @@ public class GUI : MonoBehaviour {
             + GameManager.instance.AddComma(GameManager.instance.totalTap) + "\n"
             + GameManager.instance.AddComma(totalSlimeCal) + "\n"
             + GameManager.instance.AddComma(GameManager.instance.gpsCal) + "\n"
-            + GameManager.instance.AddComma(allSPSCal + 1) + "\n"
+            + GameManager.instance.AddComma(tapGold + 1) + "\n"
             + GameManager.instance.AddComma(GameManager.instance.totalGhostClick) + "\n"
             + legendaryCount + "/5" + "\n"
             + achievementsCount + "/100" + "\n"
@@ -337,9 +337,9 @@ public class GUI : MonoBehaviour {
     }
 
     //เมธอดสำหรับแสดง GPS ของ Slime
-    public void SpsSlimeCal(int ttSlime)
+    public void SpsSlimeCal(int slimeId)
     {
-        spsDisplay[ttSlime].text = "+ " + GameManager.instance.goldperSlime[ttSlime] + " GPS";
+        spsDisplay[slimeId].text = "+ " + GameManager.instance.goldperSlime[slimeId] + " GPS";
     }
 
     /// <summary>
@@ -468,14 +468,14 @@ public class GUI : MonoBehaviour {
         // CollectRewards.
         if (rewardsType == 1)
         {
-            int alltotalSlime = 0;
+            int goldPerSecond = 0;
             for (int i = 1; i <= 12; i++)
             {
-                alltotalSlime += GameManager.instance.totalSlime[i] * GameManager.instance.goldperSlime[i];
+                goldPerSecond += GameManager.instance.totalSlime[i] * GameManager.instance.goldperSlime[i];
             }
             // Gold is the sum of owned × GPS, times 10, plus 5000. With 3 slimes at 4 and 2 at 10,
             // that is (12 + 20) × 10 + 5000 = 5320.
-            int rewardsGold = alltotalSlime * 10 + 5000;
+            int rewardsGold = goldPerSecond * 10 + 5000;
             GameManager.instance.currentGold = GameManager.instance.currentGold + rewardsGold;
         }else if(rewardsType == 2)
         {
@@ -551,12 +551,12 @@ public class GUI : MonoBehaviour {
         int collectType = Random.Range(1, 4);
         if (collectType == 1)
         {
-            int alltotalSlime = 0;
+            int goldPerSecond = 0;
             for (int i = 1; i <= 12; i++)
             {
-                alltotalSlime += GameManager.instance.totalSlime[i] * GameManager.instance.goldperSlime[i];
+                goldPerSecond += GameManager.instance.totalSlime[i] * GameManager.instance.goldperSlime[i];
             }
-            int rewardsGold = alltotalSlime * 10 + 5000;
+            int rewardsGold = goldPerSecond * 10 + 5000;
             GameManager.instance.currentGold = GameManager.instance.currentGold + rewardsGold;
             StartCoroutine(NotiShow("+ " + GameManager.instance.GoldMod(rewardsGold) + "G"));
         }

@@ -77,13 +77,13 @@ public class GhostMove : MonoBehaviour
         if (randGet == 0)
         {
             GUI.instance.rewardsType = 1;
-            int prod = 0;
+            int goldPerSecond = 0;
             for (int i = 1; i <= 12; i++)
             {
-                prod += GameManager.instance.totalSlime[i] * GameManager.instance.goldperSlime[i];
+                goldPerSecond += GameManager.instance.totalSlime[i] * GameManager.instance.goldperSlime[i];
             }
-            int text = (prod * 10) + 5000;
-            detailText.GetComponent<Text>().text = "View ads to get " + GameManager.instance.GoldMod(text);
+            int rewardsGold = (goldPerSecond * 10) + 5000;
+            detailText.GetComponent<Text>().text = "View ads to get " + GameManager.instance.GoldMod(rewardsGold);
         }
         else
         {

@@ -3,17 +3,17 @@ using UnityEngine.UI;
 
 public class OnAchievementsIcon : MonoBehaviour
 {
-    private int intIndex;
+    private int achievementIndex;
 
     void Start()
     {
-        intIndex = System.Int32.Parse(this.name);
+        achievementIndex = System.Int32.Parse(this.name);
     }
 
     // Update is called once per frame
     void Update()
     {
-        if(GameManager.instance.AchievementsUnlock[intIndex] == true)
+        if(GameManager.instance.AchievementsUnlock[achievementIndex] == true)
         {
             gameObject.GetComponent<Button>().interactable = true;
         }
