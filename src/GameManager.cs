@@ -820,13 +820,12 @@ public class GameManager : MonoBehaviour
 
         //Bat dau tinh toan gia goc
         long oldSlimePrice = SlimeBuyCost(slimeId);
-        long newSlimePrice = (long)Mathf.Floor(slimePrice[slimeId] * Mathf.Pow(1.15f, totalSlime[slimeId] + 1));
 
         currentGold -= oldSlimePrice;
         totalSlime[slimeId]++;
 
         //hien thi gia moi
-        slimePriceText[slimeId].text = GoldMod(newSlimePrice);
+        slimePriceText[slimeId].text = GoldMod(SlimeBuyCost(slimeId));
         
         HireSlimeCheck();
      
